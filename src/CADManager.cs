@@ -133,5 +133,8 @@ public class CADManager : MonoBehaviour {
 	
 	public void Show()
 	{
+		if( !CCommon.isFree || CCommon.inAppPurchase==1 )
+				return;
+		GoogleMobileAd.ShowInterstitialAd();
 	}	
 }

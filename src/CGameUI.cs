@@ -627,6 +627,12 @@ public class CGameUI : MonoBehaviour {
         }
     }
 
+    // The run ends as Home does: after stage 140's chest, or when the base falls.
+    private void gameover()
+    {
+        OnHomeBtn();
+    }
+
     private void InActiveRewardTxt()
     {
         rewardTxt.SetActive(false);

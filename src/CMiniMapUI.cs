@@ -133,6 +133,9 @@ public class CMiniMapUI : MonoBehaviour {
 		
 		for( int i = 0 ; i < 10 ; i++)
 		{
+			easyWaveBtn[i].SetStage(selectStageIndex + i + 1);
+			hardWaveBtn[i].SetStage(selectStageIndex + i + 1);
+			hellWaveBtn[i].SetStage(selectStageIndex + i + 1);
 			// A wave is open on easy once maxStage reaches it. Hard needs an easy star on that
 			// wave, and hell needs a hard star.
 			if(CCommon.maxStage < (selectStageIndex + i + 1))

@@ -1,0 +1,132 @@
+// The scene: what the game's scene file holds, built from the game's own classes.
+using System.Linq;
+using UnityEngine;
+
+namespace Player
+{
+	public static class Scene
+	{
+		public static void Build()
+		{
+			GameObject uiRoot = new GameObject("UI Root");
+			CUiManager uiManager = uiRoot.AddComponent<CUiManager>();
+			new GameObject("Camera").transform.parent = uiRoot.transform;
+
+			GameObject modeControl = new GameObject("ModeControl");
+			modeControl.AddComponent<CModeControl>();
+			Use(Mode<CTitleMode>(modeControl, "TitleMode"), "uiManager", uiManager);
+			Use(Mode<CMiniMapMode>(modeControl, "MiniMapMode"), "uiManager", uiManager);
+			Use(Mode<CDungeonLobbyMode>(modeControl, "DungeonLobbyMode"), "uiManager", uiManager);
+			CGameMode gameMode = Mode<CGameMode>(modeControl, "GameMode");
+			Use(gameMode, "uiManager", uiManager);
+			Use(gameMode, "smallCoin", Coin("CoinSmall", CCoinDrop.enumCoinType.small));
+			Use(gameMode, "bigCoin", Coin("CoinBig", CCoinDrop.enumCoinType.big));
+			Use(gameMode, "gemCoin", Coin("CoinGem", CCoinDrop.enumCoinType.gem));
+			Use(gameMode, "newWaveEft", Template<CNewWaveEft>("NewWaveEft").gameObject);
+
+			GameObject managers = new GameObject("Managers");
+			managers.AddComponent<CADManager>();
+			managers.AddComponent<CBGManager>();
+			managers.AddComponent<CEffectManager>();
+			managers.AddComponent<CSoundManager>();
+			managers.AddComponent<CObjectPool>();
+			managers.AddComponent<CItemManager>();
+
+			new GameObject("Main Camera").AddComponent<Camera>();
+
+			GameObject shopPop = Template<CShopPop>("ShopPop").gameObject;
+			GameObject reportEvent = Template<CReport>("Report").gameObject;
+
+			Use(uiManager, "WarningUI", Template<CWarning>("WarningUI").gameObject);
+			Use(uiManager, "IntroUI", Template<CIntro>("IntroUI").gameObject);
+			Use(uiManager, "ResultUI", Host.Template("ResultUI"));
+			Use(uiManager, "LobbyUI", Template<CDungeonLobbyUI>("LobbyUI").gameObject);
+
+			CTitleUI title = Template<CTitleUI>("TitleUI");
+			CStartFreeGem60 gift = Template<CStartFreeGem60>("StartFreeGem60");
+			Use(gift, "pleaseReview", Template<CPleaseReview>("PleaseReview").gameObject);
+			Use(title, "shopPopPrefab", shopPop);
+			Use(title, "dcEventPopPrefab", Template<CDCEventPop>("DCEventPop").gameObject);
+			Use(title, "startFreeGem60", gift.gameObject);
+			Use(uiManager, "TitleUI", title.gameObject);
+
+			CMiniMapUI map = Template<CMiniMapUI>("MiniMapUI");
+			CStageBtn[] stageBtn = new CStageBtn[14];
+			for (int i = 0; i < stageBtn.Length; i++)
+				stageBtn[i] = Child(map, "Button_area_" + i).AddComponent<CStageBtn>();
+			Use(map, "stageBtn", stageBtn);
+			UIToggle[] difficulty = new UIToggle[3];
+			for (int i = 0; i < difficulty.Length; i++)
+				difficulty[i] = Child(map, "difficultModeBtn[" + i + "]").AddComponent<UIToggle>();
+			Use(map, "difficultModeBtn", difficulty);
+			foreach (string row in new[] { "easyWaveBtn", "hardWaveBtn", "hellWaveBtn" })
+			{
+				CWaveBtn[] wave = (CWaveBtn[])map.GetType().GetField(row).GetValue(map);
+				for (int i = 0; i < wave.Length; i++)
+					wave[i] = Child(map, row + "[" + i + "]").AddComponent<CWaveBtn>();
+			}
+			Use(map, "shopPopPrefab", shopPop);
+			Use(map, "reportEvent", reportEvent);
+			Use(uiManager, "MiniMapUI", map.gameObject);
+
+			CGameUI gameUI = Template<CGameUI>("GameUI");
+			gameUI.gameObject.AddComponent<CGameUiLanTrans>();
+			Use(gameUI, "unitSlotPrefab", Template<CUnitBtn>("UnitSlot").gameObject);
+			Use(gameUI, "artifactItemPrefab", Template<CArtifactItem>("ArtifactItem").gameObject);
+			Use(gameUI, "eftGetArtifact", Template<CEftGetArtifact>("EftGetArtifact").gameObject);
+			foreach (GameObject slot in gameUI.upgBtnListSlot)
+				slot.AddComponent<CUpgradeBtn>();
+			for (int i = 0; i < gameUI.skillBtnListSlot.Length; i++)
+				gameUI.skillBtnListSlot[i].AddComponent<CSkillBtn>().skillType = (enumSkillType)(i + 1);
+			GameObject goldBtn = new GameObject("Button_goldDrop");
+			goldBtn.transform.parent = gameUI.shopUiGrid.transform;
+			goldBtn.AddComponent<CGoldDropBtn>();
+			string[] toggles = { "unit", "upgrade", "shop", "artifact", "skill" };
+			foreach (string name in toggles)
+				gameUI.transform.FindChild("BottomUI/Anchor_bottomLeft/Panel/Toggle_" + name).GetComponent<UIToggle>().group = 1;
+			gameUI.transform.FindChild("BottomUI/Anchor_bottomLeft/Panel/Toggle_unit").GetComponent<UIToggle>().value = true;
+			Use(uiManager, "GameUI", gameUI.gameObject);
+
+			Host.Register("UI/Prefabs/HelpUI_Ko", Template<CHelpUI>("HelpUI_Ko").gameObject);
+			Host.Register("UI/Prefabs/HelpUI_En", Template<CHelpUI>("HelpUI_En").gameObject);
+			Host.Register("Prefabs/Bg/bg_1", Host.Template("bg_1"));
+			foreach (string name in new[] { "heal", "miss", "lifeUp", "changeVamp", "blood", "spear", "critical", "spellCurse", "cannonballBoom", "destroyBuilding", "curse", "frozen" })
+				Host.Register("effect/eftPrefab_" + name, Host.Template("eftPrefab_" + name));
+		}
+
+		static T Template<T>(string name) where T : Component
+		{
+			return Host.Template(name).AddComponent<T>();
+		}
+
+		static T Mode<T>(GameObject modeControl, string name) where T : Component
+		{
+			GameObject mode = new GameObject(name);
+			mode.transform.parent = modeControl.transform;
+			return mode.AddComponent<T>();
+		}
+
+		static GameObject Coin(string name, CCoinDrop.enumCoinType type)
+		{
+			CCoinDrop coin = Template<CCoinDrop>(name);
+			coin.type = type;
+			return coin.gameObject;
+		}
+
+		static GameObject Child(Component owner, string name)
+		{
+			GameObject child = new GameObject(name);
+			child.transform.parent = owner.transform;
+			return child;
+		}
+
+		/// <summary>Sets a field the scene file fills, in place of the authored part made for it.</summary>
+		static void Use(Component c, string field, object value)
+		{
+			GameObject part = Host.Walk(c.gameObject).FirstOrDefault(g => g.transform.parent == c.transform && g.name == field);
+			if (part != null && part != value)
+				part.transform.parent = null;
+			c.GetType().GetField(field).SetValue(c, value);
+		}
+	}
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+/// <summary>
+/// The dungeon lobby: start a run from wave 1, or go back to the title.
+/// </summary>
+public class CDungeonLobbyUI : MonoBehaviour {
+
+	void Update()
+	{
+		if(Input.GetKeyUp(KeyCode.Escape))
+			OnBackBtn();
+	}
+
+	public void OnStartBtn()
+	{
+		CCommon.isDungeonMode = true;
+		CCommon.curStage = 1;
+		CCommon.dungeonScore = 0;
+		GameObject obj = GameObject.Find("ModeControl");
+		if(obj != null)
+			obj.SendMessage("Set", "GameMode");
+	}
+
+	public void OnBackBtn()
+	{
+		GameObject obj = GameObject.Find("ModeControl");
+		if(obj != null)
+			obj.SendMessage("Set", "TitleMode");
+	}
+}

@@ -1,0 +1,10 @@
+public enum UiMode
+{
+	UM_WARNING,
+	UM_TITLE,
+	UM_GAME,
+	UM_RESULT,
+	UM_MINIMAP,
+	UM_LOBBY,
+	UM_INTRO
+}

@@ -1,0 +1,7 @@
+public enum enumBannerMode
+{
+	none,
+	stage_select,
+	pause,
+	result
+}

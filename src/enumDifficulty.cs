@@ -1,0 +1,6 @@
+public enum enumDifficulty
+{
+	easy,
+	normal,
+	hard
+}

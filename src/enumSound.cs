@@ -1,0 +1,6 @@
+public enum enumSound
+{
+	dropGem,
+	getTicket,
+	getGold
+}

@@ -1,0 +1,8 @@
+public enum enumUpgrade
+{
+	foodGrow,
+	foodMax,
+	goldGet,
+	baseUp,
+	bowTower
+}
