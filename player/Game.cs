@@ -73,6 +73,12 @@ namespace Player
 				Console.WriteLine("no such target: " + target);
 				return;
 			}
+			UIButton button = obj.GetComponents<UIButton>().FirstOrDefault();
+			if (button != null && !button.isEnabled)
+			{
+				Console.WriteLine("button off: " + target);
+				return;
+			}
 			UICamera.hoveredObject = obj;
 			if (!method.Contains("."))
 			{
@@ -94,7 +100,7 @@ namespace Player
 		/// <summary>Each active label's text, buttons that are off, sprites, toggles, sliders and played tweens, one a line with its path.</summary>
 		static void Screen(string rootPath)
 		{
-			GameObject root = GameObject.Find(rootPath);
+			GameObject root = GameObject.Find(rootPath) ?? GameObject.Find("UI Root/Camera/" + rootPath);
 			if (root == null)
 				return;
 			foreach (GameObject g in Host.Walk(root).Where(x => x.activeInHierarchy))

@@ -53,24 +53,30 @@ namespace Player
 			CMiniMapUI map = Template<CMiniMapUI>("MiniMapUI");
 			CStageBtn[] stageBtn = new CStageBtn[14];
 			for (int i = 0; i < stageBtn.Length; i++)
-				stageBtn[i] = Child(map, "Button_area_" + i).AddComponent<CStageBtn>();
+				stageBtn[i] = Child(map.transform, "Button_area_" + i).AddComponent<CStageBtn>();
 			Use(map, "stageBtn", stageBtn);
 			UIToggle[] difficulty = new UIToggle[3];
 			for (int i = 0; i < difficulty.Length; i++)
-				difficulty[i] = Child(map, "difficultModeBtn[" + i + "]").AddComponent<UIToggle>();
+				difficulty[i] = Child(map.popPanel.transform, "difficultModeBtn[" + i + "]").AddComponent<UIToggle>();
 			Use(map, "difficultModeBtn", difficulty);
 			foreach (string row in new[] { "easyWaveBtn", "hardWaveBtn", "hellWaveBtn" })
 			{
 				CWaveBtn[] wave = (CWaveBtn[])map.GetType().GetField(row).GetValue(map);
 				for (int i = 0; i < wave.Length; i++)
-					wave[i] = Child(map, row + "[" + i + "]").AddComponent<CWaveBtn>();
+					wave[i] = Child(map.popPanel.transform, row + "[" + i + "]").AddComponent<CWaveBtn>();
 			}
+			Under(map.reportKingPopPanel, map, "medalNum", "reportKingPopWarningTxt", "reportKingPopOkTxt", "reportKingPopCancelTxt", "reportKingPopTotalLevelTxt", "reportKingPopTitleTxt", "reportKingPopOkBtn");
+			Under(map.chestAni, map, "rewardPopGem", "rewardPopCoin", "rewardPopTxt");
+			Under(map.noAdInfoPanel, map, "noAdInfoTxt");
 			Use(map, "shopPopPrefab", shopPop);
 			Use(map, "reportEvent", reportEvent);
 			Use(uiManager, "MiniMapUI", map.gameObject);
 
 			CGameUI gameUI = Template<CGameUI>("GameUI");
-			gameUI.gameObject.AddComponent<CGameUiLanTrans>();
+			CGameUiLanTrans lanTrans = gameUI.gameObject.AddComponent<CGameUiLanTrans>();
+			Under(gameUI.popNextWnd, gameUI, "popClearMsg", "NextBtn", "rewardTxt", "starAni", "rewardBtn", "rewardAni", "rewardPopGem", "rewardPopCoin", "rewardPopTxt");
+			Under(gameUI.pauseUI, lanTrans, "pausedTxt", "resusumBtnTxt", "retryBtnTxt", "exitBtnTxt");
+			Under(gameUI.noAdInfoPanel, lanTrans, "noAdInfoTxt");
 			Use(gameUI, "unitSlotPrefab", Template<CUnitBtn>("UnitSlot").gameObject);
 			Use(gameUI, "artifactItemPrefab", Template<CArtifactItem>("ArtifactItem").gameObject);
 			Use(gameUI, "eftGetArtifact", Template<CEftGetArtifact>("EftGetArtifact").gameObject);
@@ -85,6 +91,7 @@ namespace Player
 			foreach (string name in toggles)
 				gameUI.transform.FindChild("BottomUI/Anchor_bottomLeft/Panel/Toggle_" + name).GetComponent<UIToggle>().group = 1;
 			gameUI.transform.FindChild("BottomUI/Anchor_bottomLeft/Panel/Toggle_unit").GetComponent<UIToggle>().value = true;
+			gameUI.popNextWnd.SetActive(false);
 			Use(uiManager, "GameUI", gameUI.gameObject);
 
 			Host.Register("UI/Prefabs/HelpUI_Ko", Template<CHelpUI>("HelpUI_Ko").gameObject);
@@ -113,11 +120,22 @@ namespace Player
 			return coin.gameObject;
 		}
 
-		static GameObject Child(Component owner, string name)
+		static GameObject Child(Transform parent, string name)
 		{
 			GameObject child = new GameObject(name);
-			child.transform.parent = owner.transform;
+			child.transform.parent = parent;
 			return child;
+		}
+
+		/// <summary>Puts the parts that fields name under the part they belong to.</summary>
+		static void Under(GameObject parent, Component c, params string[] fields)
+		{
+			foreach (string field in fields)
+			{
+				object value = c.GetType().GetField(field).GetValue(c);
+				foreach (object part in value as System.Array ?? new[] { value })
+					(part is Component ? ((Component)part).gameObject : (GameObject)part).transform.parent = parent.transform;
+			}
 		}
 
 		/// <summary>Sets a field the scene file fills, in place of the authored part made for it.</summary>

@@ -64,6 +64,7 @@ public class CGameMode : CModeObject {
 		uiManager.SetUI(UiMode.UM_GAME);
 		gameUI = GameObject.Find("UI Root/Camera/GameUI(Clone)").GetComponent<CGameUI>();
 		CCommon.isPaused = false;
+		CADManager.mode = enumBannerMode.none;
 		StartStage();
 	}
 

@@ -73,6 +73,11 @@ namespace Game.Tests
 			return Field(type, field).GetValue(null);
 		}
 
+		public dynamic Call(string type, string method, params object[] args)
+		{
+			return Type(type).GetMethod(method).Invoke(null, args);
+		}
+
 		public void Set(string type, string field, object value)
 		{
 			FieldInfo f = Field(type, field);
@@ -89,12 +94,24 @@ namespace Game.Tests
 			return File.ReadAllLines(prefs).Where(l => l.StartsWith(key + "=")).Select(l => l.Substring(key.Length + 1)).FirstOrDefault();
 		}
 
+		/// <summary>From the title, through the map, into stage (on the difficulty saved).</summary>
+		public static Play Battle(int stage, params string[] save)
+		{
+			Play play = Title(save);
+			int row = new[] { "easy", "hard", "hell" }[(int)play.Get("CCommon", "difficulty")];
+			play.Do("tap TitleUI(Clone) OnStageModeBtn", "tap Button_area_" + (stage - 1) / 10 + " SetStageIndex", "tap MiniMapUI(Clone) OnAreaBtn",
+				"tap " + row + "WaveBtn[" + (stage - 1) % 10 + "] OnBtnME", "wait 0.1");
+			return play;
+		}
+
 		public int errors { get { return (int)Get("UnityEngine.Host", "errors"); } }
+
+		public static string Today { get { return DateTime.Now.ToString("yyyyMMdd"); } }
 
 		/// <summary>A save that has seen the intro and the king's gift, started and waited to the title.</summary>
 		public static Play Title(params string[] save)
 		{
-			Play play = new Play(null, 0, new[] { "isViewIntro=1", "kingsGift=1", "kingsGift2=1" }.Concat(save).ToArray());
+			Play play = new Play(null, 0, new[] { "isViewIntro=1", "kingsGift=1", "kingsGift2=1", "popupDC=" + Today + "," + Today + "," + Today }.Concat(save).ToArray());
 			play.Do("wait 3.2");
 			return play;
 		}
