@@ -98,7 +98,7 @@ namespace Game.Tests
 		public static Play Battle(int stage, params string[] save)
 		{
 			Play play = Title(save);
-			int row = new[] { "easy", "hard", "hell" }[(int)play.Get("CCommon", "difficulty")];
+			string row = new[] { "easy", "hard", "hell" }[(int)play.Get("CCommon", "difficulty")];
 			play.Do("tap TitleUI(Clone) OnStageModeBtn", "tap Button_area_" + (stage - 1) / 10 + " SetStageIndex", "tap MiniMapUI(Clone) OnAreaBtn",
 				"tap " + row + "WaveBtn[" + (stage - 1) % 10 + "] OnBtnME", "wait 0.1");
 			return play;
