@@ -55,14 +55,20 @@ namespace Player
 			return Host.Roots.ToList().SelectMany(Host.Walk).Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Component>());
 		}
 
-		/// <summary>TARGET is a name or path, or Type#n: the n-th (from 0) active component of that type.</summary>
+		/// <summary>
+		/// TARGET is a name or path (from a root, else from UI Root/Camera), or Type#n[/path]: the
+		/// n-th (from 0) active component of that type, or its child at path.
+		/// </summary>
 		static GameObject Target(string target)
 		{
 			if (!target.Contains("#"))
-				return GameObject.Find(target);
+				return GameObject.Find(target) ?? GameObject.Find("UI Root/Camera/" + target);
 			string[] part = target.Split('#');
-			Component c = Live().Where(x => x.GetType().Name == part[0]).ElementAtOrDefault(int.Parse(part[1]));
-			return c == null ? null : c.gameObject;
+			string[] rest = part[1].Split(new[] { '/' }, 2);
+			Component c = Live().Where(x => x.GetType().Name == part[0]).ElementAtOrDefault(int.Parse(rest[0]));
+			if (c == null || rest.Length == 1)
+				return c == null ? null : c.gameObject;
+			return rest[1].Split('/').Aggregate(c.gameObject, (g, name) => g == null ? null : Host.Walk(g).FirstOrDefault(x => x.transform.parent == g.transform && x.name == name && x.activeInHierarchy));
 		}
 
 		static void Tap(string target, string method, string arg)
@@ -86,7 +92,10 @@ namespace Player
 				return;
 			}
 			string[] part = method.Split('.');
-			Component c = obj.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == part[0]) ?? Live().FirstOrDefault(x => x.GetType().Name == part[0]);
+			Component c = null;
+			for (Transform t = obj.transform; t != null && c == null; t = t.parent)
+				c = t.gameObject.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == part[0]);
+			c = c ?? Live().FirstOrDefault(x => x.GetType().Name == part[0]);
 			MethodInfo m = c == null ? null : c.GetType().GetMethod(part[1], BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
 			if (m == null)
 			{
