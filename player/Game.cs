@@ -106,7 +106,10 @@ namespace Player
 			m.Invoke(c, args);
 		}
 
-		/// <summary>Each active label's text, buttons that are off, sprites, toggles, sliders and played tweens, one a line with its path.</summary>
+		/// <summary>
+		/// Each active label's text, buttons that are off, sprites, toggles, sliders and played
+		/// tweens, one a line with its path; a leaf that shows none of these is a bare path.
+		/// </summary>
 		static void Screen(string rootPath)
 		{
 			GameObject root = GameObject.Find(rootPath) ?? GameObject.Find("UI Root/Camera/" + rootPath);
@@ -115,15 +118,11 @@ namespace Player
 			foreach (GameObject g in Host.Walk(root).Where(x => x.activeInHierarchy))
 			{
 				string path = g == root ? g.name : Path(g, root);
-				Component[] parts = g.GetComponents<Component>();
-				if (parts.Length == 1 && g.transform.childCount == 0)
+				List<string> shown = g.GetComponents<Component>().Select(Shown).Where(x => x != null).ToList();
+				if (shown.Count == 0 && g.transform.childCount == 0)
 					Console.WriteLine(path);
-				foreach (Component c in parts)
-				{
-					string shown = Shown(c);
-					if (shown != null)
-						Console.WriteLine(path + ": " + shown);
-				}
+				foreach (string line in shown)
+					Console.WriteLine(path + ": " + line);
 			}
 		}
 

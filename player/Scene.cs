@@ -35,7 +35,9 @@ namespace Player
 			new GameObject("Main Camera").AddComponent<Camera>();
 
 			GameObject shopPop = Template<CShopPop>("ShopPop").gameObject;
-			GameObject reportEvent = Template<CReport>("Report").gameObject;
+			CReport report = Template<CReport>("Report");
+			Under(report.pop, report, "medalnum", "rewardInfoTxt", "okBtnTxt", "rewardPopTitleTxt");
+			GameObject reportEvent = report.gameObject;
 
 			Use(uiManager, "WarningUI", Template<CWarning>("WarningUI").gameObject);
 			Use(uiManager, "IntroUI", Template<CIntro>("IntroUI").gameObject);
