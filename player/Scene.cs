@@ -144,7 +144,7 @@ namespace Player
 		static void Use(Component c, string field, object value)
 		{
 			GameObject part = Host.Walk(c.gameObject).FirstOrDefault(g => g.transform.parent == c.transform && g.name == field);
-			if (part != null && part != value)
+			if (part != null && !ReferenceEquals(part, value))
 				part.transform.parent = null;
 			c.GetType().GetField(field).SetValue(c, value);
 		}

@@ -239,6 +239,38 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void UnitsHoldTheLaneWhereTheTowerAloneFalls()
+		{
+			Play alone = Play.Battle(5, "maxStage=5", "unitLevel=10,0,0,0,0,0,0,0");
+			Assert.Contains("MiniMapUI(Clone)", alone.Do("wait 100", "screen"));
+
+			Play team = Play.Battle(5, "maxStage=5", "unitLevel=10,0,0,0,0,0,0,0");
+			for (int i = 0; i < 5; i++)
+				team.Do("tap CUnitBtn#0 OnBtnMe", "wait 3");
+			Assert.Contains("popNextWnd/starAni[2]\n", team.Do("wait 90", "screen"));
+		}
+
+		[Fact]
+		public void TheHealerMendsTheWeakestUnitInReach()
+		{
+			Play play = Play.Battle(5, "maxStage=5", "unitLevel=1,0,0,0,1,0,0,0");
+			play.Do("tap CUnitBtn#0 OnBtnMe", "wait 0.1", "tap CUnitBtn#4 OnBtnMe");
+			object mode = play.Type("CGameMode").GetProperty("instance").GetValue(null);
+			System.Collections.IList players = (System.Collections.IList)mode.GetType().GetField("players", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(mode);
+			object tank = players[0];
+			System.Reflection.FieldInfo hp = tank.GetType().GetField("hp");
+			decimal last = (decimal)hp.GetValue(tank);
+			bool healed = false;
+			for (int i = 0; i < 200 && players.Contains(tank); i++)
+			{
+				play.Do("wait 0.1");
+				healed |= (decimal)hp.GetValue(tank) > last;
+				last = (decimal)hp.GetValue(tank);
+			}
+			Assert.True(healed);
+		}
+
+		[Fact]
 		public void TheBaseFallsAndTheRunEndsOnTheMap()
 		{
 			Play play = Play.Battle(10, "maxStage=10");
