@@ -108,7 +108,7 @@ namespace Player
 
 		/// <summary>
 		/// Each active label's text, buttons that are off, sprites, toggles, sliders and played
-		/// tweens, one a line with its path; a leaf that shows none of these is a bare path.
+		/// tweens, one a line with its path; a leaf with no widget is a bare path.
 		/// </summary>
 		static void Screen(string rootPath)
 		{
@@ -119,7 +119,7 @@ namespace Player
 			{
 				string path = g == root ? g.name : Path(g, root);
 				List<string> shown = g.GetComponents<Component>().Select(Shown).Where(x => x != null).ToList();
-				if (shown.Count == 0 && g.transform.childCount == 0)
+				if (shown.Count == 0 && g.transform.childCount == 0 && g.GetComponents<UIWidget>().Length == 0)
 					Console.WriteLine(path);
 				foreach (string line in shown)
 					Console.WriteLine(path + ": " + line);

@@ -24,7 +24,6 @@ namespace UnityEngine
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 		public static float SqrMagnitude(Vector3 v) { return v.x * v.x + v.y * v.y + v.z * v.z; }
-		public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
 	}
 
 	public struct Quaternion
@@ -169,11 +168,6 @@ namespace UnityEngine
 			return file != null ? FromFile(file) : Host.Registered(path);
 		}
 
-		public static T Load<T>(string path) where T : Object
-		{
-			return Load(path) as T;
-		}
-
 		/// <summary>All the files of a folder, in name order.</summary>
 		public static T[] LoadAll<T>(string path) where T : Object
 		{
@@ -207,9 +201,8 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public bool isPlaying;
 
-		public void Play() { isPlaying = clip != null; }
+		public void Play() { }
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
 	}
 

@@ -1,7 +1,6 @@
 // Stand-in for the engine's player loop (UnityEngine): the scene, templates, frames, life-cycle
 // messages, Invoke and Destroy. The player program drives it; it holds no game rule.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
