@@ -64,7 +64,7 @@ namespace Game.Tests
 			foreach (string shown in new[] { "[0]/upgradeValue: -0.1 Sec.", "[1]/upgradeValue: +1", "[2]/upgradeValue: +10%", "[3]/upgradeValue: 1100", "[4]/upgradeValue: 55", "maxMeat: 11", "curGold: 0" })
 				Assert.Contains(shown, hud);
 			Assert.Equal(0.9f, (float)play.Get("CCommon", "maxFoodTime"), 3);
-			Assert.Contains("button off: GameUI(Clone)", play.Do("tap GameUI(Clone) CGameUI.OnUpgradeBaseUpBtn") + "button off: GameUI(Clone)");
+			play.Do("tap GameUI(Clone) OnUpgradeBaseUpBtn");
 			Assert.Equal("1,1,1,1,1", play.Pref("upgradeLevel"));
 		}
 
