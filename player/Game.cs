@@ -50,11 +50,6 @@ namespace Player
 			Host.Frame();
 		}
 
-		static IEnumerable<Component> Live()
-		{
-			return Host.Roots.ToList().SelectMany(Host.Walk).Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Component>());
-		}
-
 		/// <summary>
 		/// TARGET is a name or path (from a root, else from UI Root/Camera), or Type#n[/path]: the
 		/// n-th (from 0) active component of that type, or its child at path.
@@ -65,7 +60,7 @@ namespace Player
 				return GameObject.Find(target) ?? GameObject.Find("UI Root/Camera/" + target);
 			string[] part = target.Split('#');
 			string[] rest = part[1].Split(new[] { '/' }, 2);
-			Component c = Live().Where(x => x.GetType().Name == part[0]).ElementAtOrDefault(int.Parse(rest[0]));
+			Component c = Host.Live().Where(x => x.GetType().Name == part[0]).ElementAtOrDefault(int.Parse(rest[0]));
 			if (c == null || rest.Length == 1)
 				return c == null ? null : c.gameObject;
 			return rest[1].Split('/').Aggregate(c.gameObject, (g, name) => g == null ? null : Host.Walk(g).FirstOrDefault(x => x.transform.parent == g.transform && x.name == name && x.activeInHierarchy));
@@ -95,7 +90,7 @@ namespace Player
 			Component c = null;
 			for (Transform t = obj.transform; t != null && c == null; t = t.parent)
 				c = t.gameObject.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == part[0]);
-			c = c ?? Live().FirstOrDefault(x => x.GetType().Name == part[0]);
+			c = c ?? Host.Live().FirstOrDefault(x => x.GetType().Name == part[0]);
 			MethodInfo m = c == null ? null : c.GetType().GetMethod(part[1], BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
 			if (m == null)
 			{

@@ -70,7 +70,7 @@ public class UIToggle : MonoBehaviour
 
 	static System.Collections.Generic.IEnumerable<UIToggle> All()
 	{
-		return Host.Roots.ToList().SelectMany(Host.Walk).Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<UIToggle>();
+		return Host.Live().OfType<UIToggle>();
 	}
 
 	public static UIToggle GetActiveToggle(int group)

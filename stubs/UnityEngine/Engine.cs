@@ -74,7 +74,7 @@ namespace UnityEngine
 	{
 		public static Camera main
 		{
-			get { return Host.roots.SelectMany(Host.Walk).Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Camera>().FirstOrDefault(); }
+			get { return Host.Live().OfType<Camera>().FirstOrDefault(); }
 		}
 
 		/// <summary>100 pixels are one unit, around the screen's centre.</summary>

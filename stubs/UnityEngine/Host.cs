@@ -65,8 +65,6 @@ namespace UnityEngine
 			return obj;
 		}
 
-		public static IEnumerable<GameObject> Roots { get { return roots; } }
-
 		public static IEnumerable<GameObject> Walk(GameObject root)
 		{
 			yield return root;
@@ -121,10 +119,15 @@ namespace UnityEngine
 				Frame();
 		}
 
+		/// <summary>The components of the scene's active objects, in tree order.</summary>
+		public static IEnumerable<Component> Live()
+		{
+			return roots.ToList().SelectMany(Walk).Where(g => g.activeInHierarchy).SelectMany(g => g.components.ToList());
+		}
+
 		static IEnumerable<MonoBehaviour> LiveBehaviours()
 		{
-			return roots.ToList().SelectMany(Walk).Where(g => g.activeInHierarchy)
-				.SelectMany(g => g.components.ToList()).OfType<MonoBehaviour>().Where(b => b.enabled);
+			return Live().OfType<MonoBehaviour>().Where(b => b.enabled);
 		}
 
 		static bool Live(MonoBehaviour b)
