@@ -81,6 +81,8 @@ namespace Player
 				return;
 			}
 			UICamera.hoveredObject = obj;
+			foreach (UIToggle toggle in obj.GetComponents<UIToggle>())
+				toggle.value = true;
 			if (!method.Contains("."))
 			{
 				obj.SendMessage(method, arg == null ? null : int.Parse(arg));

@@ -57,16 +57,22 @@ namespace Player
 			for (int i = 0; i < stageBtn.Length; i++)
 				stageBtn[i] = Child(map.transform, "Button_area_" + i).AddComponent<CStageBtn>();
 			Use(map, "stageBtn", stageBtn);
+			Under(map.popPanel, map, "popBg", "stageName");
+			// The difficulty toggles, one group: toggle i shows the i-th row of waves (easy, hard, hell).
+			string[] rows = { "easyWaveBtn", "hardWaveBtn", "hellWaveBtn" };
 			UIToggle[] difficulty = new UIToggle[3];
 			for (int i = 0; i < difficulty.Length; i++)
-				difficulty[i] = Child(map.popPanel.transform, "difficultModeBtn[" + i + "]").AddComponent<UIToggle>();
-			Use(map, "difficultModeBtn", difficulty);
-			foreach (string row in new[] { "easyWaveBtn", "hardWaveBtn", "hellWaveBtn" })
 			{
-				CWaveBtn[] wave = (CWaveBtn[])map.GetType().GetField(row).GetValue(map);
-				for (int i = 0; i < wave.Length; i++)
-					wave[i] = Child(map.popPanel.transform, row + "[" + i + "]").AddComponent<CWaveBtn>();
+				difficulty[i] = Child(map.popPanel.transform, "difficultModeBtn[" + i + "]").AddComponent<UIToggle>();
+				difficulty[i].group = 2;
+				map.difficultModeBtnTxt[i].transform.parent = difficulty[i].transform;
+				GameObject row = Child(map.popPanel.transform, rows[i].Replace("Btn", "s"));
+				difficulty[i].gameObject.AddComponent<UIToggledObjects>().activate = new[] { row };
+				CWaveBtn[] wave = (CWaveBtn[])map.GetType().GetField(rows[i]).GetValue(map);
+				for (int j = 0; j < wave.Length; j++)
+					wave[j] = Child(row.transform, rows[i] + "[" + j + "]").AddComponent<CWaveBtn>();
 			}
+			Use(map, "difficultModeBtn", difficulty);
 			Under(map.reportKingPopPanel, map, "medalNum", "reportKingPopWarningTxt", "reportKingPopOkTxt", "reportKingPopCancelTxt", "reportKingPopTotalLevelTxt", "reportKingPopTitleTxt", "reportKingPopOkBtn");
 			Under(map.chestAni, map, "rewardPopGem", "rewardPopCoin", "rewardPopTxt");
 			Under(map.noAdInfoPanel, map, "noAdInfoTxt");
@@ -77,12 +83,16 @@ namespace Player
 			CGameUI gameUI = Template<CGameUI>("GameUI");
 			CGameUiLanTrans lanTrans = gameUI.gameObject.AddComponent<CGameUiLanTrans>();
 			Under(gameUI.popNextWnd, gameUI, "popClearMsg", "NextBtn", "rewardTxt", "starAni", "rewardBtn", "rewardAni", "rewardPopGem", "rewardPopCoin", "rewardPopTxt");
+			Use(lanTrans, "rewardTxt", gameUI.rewardTxt.AddComponent<UILabel>());
+			Under(gameUI.helpCreateUnit, gameUI, "helpCreateUnitTxt");
+			Under(gameUI.helpUpgUnit, gameUI, "helpUpgUnitTxt");
 			Under(gameUI.pauseUI, lanTrans, "pausedTxt", "resusumBtnTxt", "retryBtnTxt", "exitBtnTxt");
 			Under(gameUI.noAdInfoPanel, lanTrans, "noAdInfoTxt");
 			Use(gameUI, "unitSlotPrefab", Template<CUnitBtn>("UnitSlot").gameObject);
 			Use(gameUI, "artifactItemPrefab", Template<CArtifactItem>("ArtifactItem").gameObject);
 			Use(gameUI, "eftGetArtifact", Template<CEftGetArtifact>("EftGetArtifact").gameObject);
-			foreach (GameObject slot in gameUI.upgBtnListSlot)
+			// One upgrade button a kind of upgrade; the sixth slot holds none.
+			foreach (GameObject slot in gameUI.upgBtnListSlot.Take(System.Enum.GetValues(typeof(enumUpgrade)).Length))
 				slot.AddComponent<CUpgradeBtn>();
 			for (int i = 0; i < gameUI.skillBtnListSlot.Length; i++)
 				gameUI.skillBtnListSlot[i].AddComponent<CSkillBtn>().skillType = (enumSkillType)(i + 1);

@@ -7,7 +7,8 @@ public class CDungeonLobbyUI : MonoBehaviour {
 
 	void Update()
 	{
-		if(Input.GetKeyUp(KeyCode.Escape))
+		// The discount popup takes the back key while it is open.
+		if(Input.GetKeyUp(KeyCode.Escape) && CCommon.isActiveDCEventPop == false)
 			OnBackBtn();
 	}
 

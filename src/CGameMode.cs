@@ -58,6 +58,7 @@ public class CGameMode : CModeObject {
 	float towerTime;
 	bool isPlaying;
 	CGameUI gameUI;
+	enumBannerMode bannerBeforePause;
 
 	public override void Init()
 	{
@@ -76,10 +77,15 @@ public class CGameMode : CModeObject {
 		CADManager.mode = enumBannerMode.none;
 	}
 
+	/// <summary>
+	/// Resuming gives back the banner that showed before the pause.
+	/// </summary>
 	public override void Pause(bool isPause)
 	{
+		if(isPause && !CCommon.isPaused)
+			bannerBeforePause = CADManager.mode;
 		CCommon.isPaused = isPause;
-		CADManager.mode = isPause ? enumBannerMode.pause : enumBannerMode.none;
+		CADManager.mode = isPause ? enumBannerMode.pause : bannerBeforePause;
 	}
 
 	/// <summary>

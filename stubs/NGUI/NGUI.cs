@@ -49,7 +49,10 @@ public class UIGrid : MonoBehaviour
 	public void Reposition() { }
 }
 
-/// <summary>A toggle of a group (not 0) turns the group's others off when it is turned on.</summary>
+/// <summary>
+/// A toggle takes startsActive when it starts (set before then, value sets startsActive). One of a
+/// group (not 0) turns the group's others off when it is turned on.
+/// </summary>
 public class UIToggle : MonoBehaviour
 {
 	public int group;
@@ -58,14 +61,27 @@ public class UIToggle : MonoBehaviour
 
 	public bool value
 	{
-		get { return on; }
+		get { return started ? on : startsActive; }
 		set
 		{
+			if (!started)
+			{
+				startsActive = value;
+				return;
+			}
 			if (value && group != 0)
 				foreach (UIToggle other in All().Where(t => t.group == group && t != this))
-					other.on = false;
+					other.value = false;
 			on = value;
+			foreach (UIToggledObjects toggled in gameObject.GetComponents<UIToggledObjects>())
+				foreach (GameObject g in toggled.activate)
+					g.SetActive(value);
 		}
+	}
+
+	void Start()
+	{
+		value = startsActive;
 	}
 
 	static System.Collections.Generic.IEnumerable<UIToggle> All()
@@ -75,8 +91,14 @@ public class UIToggle : MonoBehaviour
 
 	public static UIToggle GetActiveToggle(int group)
 	{
-		return All().FirstOrDefault(t => t.group == group && t.on);
+		return All().FirstOrDefault(t => t.group == group && t.value);
 	}
+}
+
+/// <summary>Objects shown while the toggle beside it is on, and hidden while it is off.</summary>
+public class UIToggledObjects : MonoBehaviour
+{
+	public GameObject[] activate;
 }
 
 /// <summary>Keeps whether the tween was last played forward or in reverse.</summary>

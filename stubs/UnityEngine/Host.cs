@@ -265,8 +265,11 @@ namespace UnityEngine
 			return type == typeof(GameObject) ? (object)child : child.GetComponent(type);
 		}
 
-		/// <summary>An active copy in the scene named "name(Clone)", whose references into the original point into the copy.</summary>
-		internal static GameObject Copy(GameObject original)
+		/// <summary>
+		/// An active copy in the scene named "name(Clone)", whose references into the original point
+		/// into the copy; placed at position, when given, before it wakes.
+		/// </summary>
+		internal static GameObject Copy(GameObject original, Vector3? position = null)
 		{
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			GameObject copy = CopyTree(original, map);
@@ -280,6 +283,8 @@ namespace UnityEngine
 			foreach (Component c in map.Values.OfType<Component>())
 				MakeParts(c);
 			copy.template = false;
+			if (position != null)
+				copy.transform.position = position.Value;
 			roots.Add(copy);
 			Enable(copy);
 			return copy;

@@ -33,9 +33,7 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			GameObject copy = Host.Copy((GameObject)original);
-			copy.transform.position = position;
-			return copy;
+			return Host.Copy((GameObject)original, position);
 		}
 
 		public static void Destroy(Object obj, float t = 0.0f)

@@ -15,6 +15,7 @@ namespace Game.Tests
 			string hud = Play.Battle(1, "gem=7").Screen();
 			foreach (string shown in new[] { "curWave: Wave 1", "curTicket: 7", "curGold: 0", "curMeat: 10", "maxMeat: 10", "meatCoolTimeGauge: slider 1.00", "gameTimeLabel: 00:00", "NewWaveEft(Clone)/wave: Wave 1" })
 				Assert.Contains(shown, hud);
+			Assert.DoesNotMatch("rewardTxt|upgBtnListSlot\\[5\\]/", hud);
 		}
 
 		[Fact]
@@ -23,6 +24,7 @@ namespace Game.Tests
 			Play play = Play.Battle(1);
 			play.Do("tap CUnitBtn#0 OnBtnMe");
 			Assert.Equal(8, (int)play.Get("CCommon", "curMeat"));
+			Assert.DoesNotContain("helpCreateUnitTxt", play.Screen());
 			Assert.Contains("button off: CUnitBtn#0", play.Do("wait 0.1", "tap CUnitBtn#0 OnBtnMe"));
 			Assert.Equal(8, (int)play.Get("CCommon", "curMeat"));
 			play.Do("wait 1.6");
@@ -199,6 +201,8 @@ namespace Game.Tests
 			Assert.Equal("1", play.Pref("playCnt"));
 			Assert.StartsWith("3,", play.Pref("starCollect"));
 			Assert.Equal(24m, (decimal)play.Get("CCommon", "curGold"));
+			play.Do("tap GameUI(Clone) OnPauseBtn");
+			Assert.Contains("ad: banner at 25,", play.Do("tap GameUI(Clone) OnResumeBtn"));
 
 			play.Do("tap rewardBtn[1] CGameUI.OnChestBtn");
 			decimal reward = play.Get("CCommon", "curGold") - 24m + 1000m * play.Get("CCommon", "curGem");
@@ -215,6 +219,8 @@ namespace Game.Tests
 			Assert.Equal(0m, (decimal)play.Get("CCommon", "curGold"));
 			dynamic coin = play.Type("UnityEngine.GameObject").GetMethod("Find").Invoke(null, new object[] { "CoinSmall(Clone)" });
 			dynamic at = coin.transform.position;
+			// Dropped where its monster fell, out on the lane, not at the screen's centre.
+			Assert.True((float)at.x > 1.0f);
 			play.Do("pointer " + (640 + 100 * (float)at.x) + " " + (360 + 100 * (float)at.y));
 			Assert.Equal(8m, (decimal)play.Get("CCommon", "curGold"));
 			Assert.False((bool)coin.activeSelf);

@@ -7,8 +7,11 @@ namespace Game.Tests
 		[Fact]
 		public void DungeonRunScoresKillsAndClimbsWavesUntilHome()
 		{
-			Play play = Play.Title();
-			Assert.Contains("LobbyUI(Clone)\n", play.Do("tap TitleUI(Clone) OnDungeonModeBtn", "screen"));
+			Play play = Play.Title("popupDC=0,0,0");
+			Assert.Contains("DCEventPop(Clone)/popWnd: tween forward", play.Do("tap TitleUI(Clone) OnDungeonModeBtn", "screen"));
+			string lobby = play.Do("key Escape", "wait 0.2", "screen");
+			Assert.Contains("LobbyUI(Clone)\n", lobby);
+			Assert.DoesNotContain("DCEventPop", lobby);
 			string hud = play.Do("tap LobbyUI(Clone) OnStartBtn", "wait 0.1", "screen");
 			Assert.Contains("curWave: Dungeon Wave 1\n", hud);
 			Assert.Contains("gameTimeLabel: 0\n", hud);

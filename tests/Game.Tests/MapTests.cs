@@ -28,6 +28,7 @@ namespace Game.Tests
 			string map = Map().Screen();
 			Assert.DoesNotContain("Button_area_0: button off", map);
 			Assert.Equal(13, Regex.Matches(map, @"Button_area_\d+: button off").Count);
+			Assert.DoesNotMatch("stageName|popBg|difficultModeBtnTxt", map);
 			map = Map("maxStage=11").Screen();
 			Assert.DoesNotContain("Button_area_1: button off", map);
 			Assert.Contains("Button_area_2: button off", map);
@@ -38,19 +39,23 @@ namespace Game.Tests
 		{
 			Play play = Map("maxStage=13", Stars(0, 11, 2, 0, 12, 3, 1, 12, 1));
 			string pop = play.Do("tap Button_area_1 SetStageIndex", "tap MiniMapUI(Clone) OnAreaBtn", "screen MiniMapUI(Clone)/popPanel");
-			Assert.Contains("stageName: Forest", play.Screen());
+			Assert.Contains("popPanel/stageName: Forest", play.Screen());
 			for (int i = 0; i < 10; i++)
 				Assert.Contains("easyWaveBtn[" + i + "]/stageTxt: " + (11 + i) + "\n", pop);
 			Assert.DoesNotContain("easyWaveBtn[2]: button off", pop);
 			Assert.Contains("easyWaveBtn[3]: button off", pop);
-			Assert.DoesNotContain("hardWaveBtn[0]: button off", pop);
-			Assert.Contains("hardWaveBtn[2]: button off", pop);
-			Assert.Contains("hellWaveBtn[0]: button off", pop);
-			Assert.DoesNotContain("hellWaveBtn[1]: button off", pop);
 			Assert.Contains("easyWaveBtn[0]/star[1]\n", pop);
 			Assert.DoesNotContain("easyWaveBtn[0]/star[2]", pop);
 			Assert.Contains("easyWaveBtn[1]/star[2]\n", pop);
+			Assert.DoesNotContain("hardWaveBtn", pop);
+
+			pop = play.Do("tap difficultModeBtn[1] CMiniMapUI.OnDifficultyHardBtn", "screen MiniMapUI(Clone)/popPanel");
+			Assert.DoesNotContain("hardWaveBtn[0]: button off", pop);
+			Assert.Contains("hardWaveBtn[2]: button off", pop);
 			Assert.Contains("hardWaveBtn[1]/star[0]\n", pop);
+			pop = play.Do("tap difficultModeBtn[2] CMiniMapUI.OnDifficultyHellBtn", "screen MiniMapUI(Clone)/popPanel");
+			Assert.Contains("hellWaveBtn[0]: button off", pop);
+			Assert.DoesNotContain("hellWaveBtn[1]: button off", pop);
 		}
 
 		[Fact]
@@ -59,6 +64,8 @@ namespace Game.Tests
 			Play play = Map("maxStage=12", Stars(0, 11, 1));
 			play.Do("tap Button_area_1 SetStageIndex", "tap MiniMapUI(Clone) OnAreaBtn", "tap difficultModeBtn[2] CMiniMapUI.OnDifficultyHellBtn");
 			Assert.Equal(2, (int)play.Get("CCommon", "difficulty"));
+			Assert.Contains("difficultModeBtn[2]: toggle on", play.Screen());
+			Assert.Contains("no such target", play.Do("tap easyWaveBtn[0] OnBtnME"));
 			play.Do("tap difficultModeBtn[1] CMiniMapUI.OnDifficultyHardBtn");
 			Assert.Equal(1, (int)play.Get("CCommon", "difficulty"));
 			Assert.Contains("button off: hardWaveBtn[1]", play.Do("tap hardWaveBtn[1] OnBtnME"));
