@@ -71,11 +71,6 @@ namespace UnityEngine
 			get { return active && !destroyed && (transform.parent == null ? !template : transform.parent.gameObject.activeInHierarchy); }
 		}
 
-		internal bool inScene
-		{
-			get { return transform.parent == null ? !template : transform.parent.gameObject.inScene; }
-		}
-
 		public void SetActive(bool value)
 		{
 			if (active == value)
