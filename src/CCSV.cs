@@ -71,8 +71,6 @@ class CCSV
 				{
 					if (ch == aSplitChar1 || ch == aSplitChar2)
 					{
-				  	  // Only text ended by a separator is added, so a final cell with no trailing
-				  	  // comma or newline is dropped.
 				  	  splitList.Add(sb.ToString());
 				  	  sb.Length = 0;
 				      continue;
@@ -81,6 +79,9 @@ class CCSV
 				sb.Append(ch);			
 			}
 		}
+		// A last cell with no trailing comma or newline is kept too.
+		if (sb.Length > 0)
+			splitList.Add(sb.ToString());
 		return splitList.ToArray();
 	}	
 }

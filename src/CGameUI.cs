@@ -684,10 +684,10 @@ public class CGameUI : MonoBehaviour {
         {
             #region Gem Rule
             case 0:
-                // Gems are curStage / (10*mul) + 1 in integer division. At stage 45 with two
-                // stars, 45/10+1 gives 5. With one star the divisor is 5, giving 10.
-                SetReward("gem", CCommon.curStage / (int)(10 * mul) + 1);
-                CCommon.curGem += CCommon.curStage / (int)(10 * mul) + 1;
+                // Gems are curStage * mul / 10 + 1, rounded down. At stage 45 with two stars,
+                // 45/10+1 gives 5. With three stars 67.5/10+1 gives 7.
+                SetReward("gem", (int)(CCommon.curStage * mul / 10) + 1);
+                CCommon.curGem += (int)(CCommon.curStage * mul / 10) + 1;
                 break;
             #endregion
 

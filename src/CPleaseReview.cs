@@ -17,7 +17,7 @@ public class CPleaseReview : MonoBehaviour {
 	{
 		if (Input.GetKeyUp(KeyCode.Escape) == true)
 		{
-			OnOkBtn();
+			OnCloseBtn();
 		}
 	}
 

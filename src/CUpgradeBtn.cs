@@ -62,7 +62,10 @@ public class CUpgradeBtn : MonoBehaviour
         }
 
         SetLevelTxt(lv);
-        SetPrice(price);
+        if (isMaxLv)
+            DisplayMaxLv();
+        else
+            SetPrice(price);
     }
 
     void SetLevelTxt(int _lv)

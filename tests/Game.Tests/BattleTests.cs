@@ -293,7 +293,11 @@ namespace Game.Tests
 			Play play = Play.Battle(140, "maxStage=140", "upgradeLevel=0,0,0,0,100");
 			play.Do("wait 75");
 			Assert.Equal("141", play.Pref("maxStage"));
+			// Seed 14 rolls 0 first, the gem chest: three stars at stage 140 give 140 * 1.5 / 10 + 1.
+			int gems = play.Get("CCommon", "curGem");
+			play.Set("UnityEngine.Random", "generator", new System.Random(14));
 			play.Do("tap rewardBtn[0] CGameUI.OnChestBtn", "wait 4.3");
+			Assert.Equal(gems + 22, (int)play.Get("CCommon", "curGem"));
 			Assert.Contains("MiniMapUI(Clone)", play.Screen());
 			Assert.Equal(0, play.errors);
 		}

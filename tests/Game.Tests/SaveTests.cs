@@ -27,6 +27,8 @@ namespace Game.Tests
 			string[] stageMode = { "스테이지 모드", "Stage Mode", "ステージモード", "Modo Fase", "Mode Niveaux", "Stufenmodus", "Режим этапов", "Modo Fases" };
 			for (int language = 0; language < 8; language++)
 				Assert.Contains("stageModeBtnTxt: " + stageMode[language] + "\n", Play.Title("language=" + language).Screen());
+			// A table whose last line has no newline keeps its last cell.
+			Assert.Equal(new[] { "code", "en", "1", "Stage Mode" }, (string[])new Play().Call("CCSV", "SplitExludeQuotes", "code,en\n1,Stage Mode", ',', '\n'));
 		}
 
 		[Fact]

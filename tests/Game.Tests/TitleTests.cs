@@ -71,6 +71,11 @@ namespace Game.Tests
 			Assert.Contains("PleaseReview(Clone)/txt: If you enjoy the game", play.Do("tap StartFreeGem60(Clone) OnOkBtn", "wait 0.2", "screen"));
 			Assert.Contains("open url: https://play.google.com/store/apps/details?id=com.daltatia.dotherofree", play.Do("tap PleaseReview(Clone) OnOkBtn"));
 			Assert.DoesNotContain("PleaseReview", play.Do("wait 0.2", "screen"));
+
+			Play back = new Play(null, 0, "isViewIntro=1");
+			back.Do("wait 3.2", "tap StartFreeGem60(Clone) OnOkBtn", "wait 0.2");
+			Assert.DoesNotContain("open url", back.Do("key Escape"));
+			Assert.DoesNotContain("PleaseReview", back.Do("wait 0.2", "screen"));
 		}
 
 		[Fact]
