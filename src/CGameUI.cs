@@ -839,7 +839,7 @@ public class CGameUI : MonoBehaviour {
         }
 
 		GameObject helpUI;
-		if((int)CCommon.language == (int)enumLanguage.korean){
+		if(CCommon.language == enumLanguage.korean){
 			helpUI	= Instantiate(Resources.Load("UI/Prefabs/HelpUI_Ko")) as GameObject;
 		}else{
 			helpUI	= Instantiate(Resources.Load("UI/Prefabs/HelpUI_En")) as GameObject;

@@ -80,9 +80,9 @@ public class CIntro : MonoBehaviour
 		text[1] = CDataBase.getText(127);
 		text[2] = CDataBase.getText(128);
 		text[3] = CDataBase.getText(129);
-		if(CCommon.language == 0)
+		if(CCommon.language == enumLanguage.korean)
 		{
-			// Typing speed differs per language: language 0 types at 20 characters per second,
+			// Typing speed differs per language: Korean types at 20 characters per second,
 			// Japanese at 24 and every other language at 35.
 			sayTxt.gameObject.GetComponent<TypewriterEffect>().charsPerSecond = 20;
 		}
