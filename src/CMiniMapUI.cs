@@ -483,22 +483,19 @@ public class CMiniMapUI : MonoBehaviour {
 	{
 		Debug.Log("On Chest Btn");
 		CCommon.playCnt = 0;
-		int temp = Random.Range(0,10);
-		if(temp == 0)
+		if(Random.Range(0,10) == 0)
 		{
 			// About 1 in 10 chests gives gems: maxStage/10 + 1 with integer division, so maxStage
-			// 45 gives 5. Otherwise the chest gives gold: (4*curStage + 4) * (1 + 0.1 * upgrade[2]
+			// 45 gives 5. Otherwise the chest gives gold: (4*curStage + 4) * (1 + 0.1 * goldGet
 			// level) * 60.
 			SetReward("gem", (CCommon.maxStage / 10 + 1));
 			CCommon.curGem += CCommon.maxStage / 10 + 1;
 		}
 		else
 		{
-			decimal temp1 = (4 * CCommon.curStage + 4);
-			decimal temp2 = 1.0m + CCommon.upgrade[2].level * 0.1m;
-			decimal temp3 = temp1 * temp2;
-			SetReward("gold", temp3 * 60); 
-			CCommon.curGold += temp3 * 60;
+			decimal gold = (4 * CCommon.curStage + 4) * (1.0m + CCommon.upgrade[(int)enumUpgrade.goldGet].level * 0.1m);
+			SetReward("gold", gold * 60); 
+			CCommon.curGold += gold * 60;
 		}
 
 		CCommon.Save();
